@@ -29,8 +29,8 @@ public class MenuInputBlocker : MonoBehaviour
         
         if (playerMovementScript == null)
         {
-            // Intenta encontrar PlayerMovement_v3
-            PlayerMovement_v3 playerMovement = FindObjectOfType<PlayerMovement_v3>();
+            // Intenta encontrar PlayerMovement_v1
+            PlayerMovement_v1 playerMovement = FindObjectOfType<PlayerMovement_v1>();
             if (playerMovement != null)
             {
                 playerMovementScript = playerMovement;
