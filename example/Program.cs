@@ -108,6 +108,7 @@ public static class MainScene
         Set(movement, "animator", player.AddComponent<Animator>());
         GameObject playerTorch = Make("PlayerTorch", player.transform, 0.3f, 1f, 0.3f);
         playerTorch.AddComponent<Light>();
+        playerTorch.AddComponent<Collider>();
         playerTorch.SetActive(false);
         CinemachineFreeLook freeLook = Add<CinemachineFreeLook>("FreeLookCamera");
         CinemachineVirtualCamera aimCamera = Add<CinemachineVirtualCamera>("AimCamera");

@@ -73,8 +73,7 @@ public class IntroTextSequence : MonoBehaviour
     }
 
     /// <summary>
-    /// stateTimer is written both by Update and by the sequence coroutine; the coroutine resets it
-    /// on every state change.
+    /// stateTimer is advanced only by the sequence coroutine, which resets it on every state change.
     /// </summary>
     private SequenceState currentState = SequenceState.Idle;
     private float stateTimer = 0f;
@@ -148,14 +147,6 @@ public class IntroTextSequence : MonoBehaviour
         // Si está pausado, no hacemos nada más
         if (isPaused)
             return;
-            
-        // Solo procesar si estamos en la secuencia y no está pausado
-        if (gameIsActive && !sequenceCompleted && currentState != SequenceState.Idle && currentState != SequenceState.Completed)
-        {
-            // While in a sequence state this adds to the timer the coroutine also advances, so
-            // unpaused time counts about twice as fast, e.g. a 4 s display ends after about 2 s.
-            stateTimer += Time.deltaTime;
-        }
     }
 
     public void StartSequence()

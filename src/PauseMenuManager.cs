@@ -187,6 +187,13 @@ public class PauseMenuManager : MonoBehaviour
         // Restaurar movimiento si estaba pausado
         if (isPaused)
         {
+            if (pauseCanvasGroup != null)
+            {
+                pauseCanvasGroup.alpha = 0f;
+                pauseCanvasGroup.interactable = false;
+                pauseCanvasGroup.blocksRaycasts = false;
+            }
+            
             // Movement is re-enabled here, but MenuManager's transition disables it again once the
             // screen is black.
             if (playerMovementScript != null)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class PlayerTests : SceneTest
+public class WorldTests : SceneTest
 {
     [Fact]
     public void VerticalAxisWalksOrRunsAndHorizontalTurns()
