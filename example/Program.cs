@@ -23,6 +23,11 @@ public static class MainScene
         return objects.LastOrDefault(o => o && o.name == name);
     }
 
+    public static IEnumerable<GameObject> All()
+    {
+        return objects.Where(o => o);
+    }
+
     public static T Find<T>(string name)
     {
         GameObject go = Find(name);
@@ -254,6 +259,7 @@ public static class Program
 {
     private const float Frame = 1f / 60f;
     private static bool quit;
+    private static readonly Dictionary<GameObject, string> textsShown = new Dictionary<GameObject, string>();
 
     public static void Main()
     {
@@ -261,6 +267,8 @@ public static class Program
         Application.quitting += () => quit = true;
         Engine.AddScene("Main", MainScene.Fill);
         SceneManager.LoadScene("Main");
+        Engine.Step(Frame);
+        ReportTexts(false);
         string line;
         while (!quit && (line = Console.ReadLine()) != null)
         {
@@ -268,6 +276,7 @@ public static class Program
                 continue;
             Console.WriteLine("> " + line.Trim());
             Execute(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+            ReportTexts(true);
         }
         if (quit)
             Console.WriteLine("The game has quit.");
@@ -352,6 +361,23 @@ public static class Program
             Console.WriteLine(Look(target));
         else
             Console.WriteLine("Unknown command: " + command + " " + target.name);
+    }
+
+    // The texts (not button labels) that came into view, changed or went out of view.
+    private static void ReportTexts(bool print)
+    {
+        foreach (GameObject go in MainScene.All().ToArray())
+        {
+            TextMeshProUGUI text = go.GetComponent<TextMeshProUGUI>();
+            if (text == null || go.GetComponent<Button>() != null)
+                continue;
+            bool shown = go.activeInHierarchy && text.alpha > 0f && !string.IsNullOrEmpty(text.text);
+            string now = shown ? text.text.Replace("\n", " / ") : null;
+            textsShown.TryGetValue(go, out string before);
+            if (print && now != before)
+                Console.WriteLine(shown ? $"Shown: {go.name} \"{now}\"" : "Hidden: " + go.name);
+            textsShown[go] = now;
+        }
     }
 
     // One line of what a player would see or hear of the object.

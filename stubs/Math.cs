@@ -50,9 +50,7 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
         // Equal when closer than a hundred-thousandth of a unit.
@@ -136,7 +134,7 @@ namespace UnityEngine
         private static float Degrees(float radians)
         {
             float degrees = radians * 180f / (float)Math.PI;
-            return degrees < 0f ? degrees + 360f : degrees;
+            return degrees < 0f ? degrees + 360f : degrees + 0f;
         }
 
         // Looks along forward with the world up as up.

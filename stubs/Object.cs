@@ -47,11 +47,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         public static void Destroy(Object obj)
         {
             if (!Engine.pendingDestroy.Contains(obj))
