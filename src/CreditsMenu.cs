@@ -168,9 +168,8 @@ public class CreditsMenu : MonoBehaviour, IPointerDownHandler
         // Si el clic es sobre el botón o sobre el panel/texto, no hacer nada
         if (creditsButton != null)
         {
-            // pointerPress is the object that will receive the click, which may be a parent of
-            // what was touched.
-            GameObject hitObject = eventData.pointerPress?.gameObject;
+            // The object under the pointer; pointerPress is not yet set while pointer-down runs.
+            GameObject hitObject = eventData.pointerCurrentRaycast.gameObject;
             if (hitObject != null)
             {
                 // Clic sobre el botón (o uno de sus hijos)

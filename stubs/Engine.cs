@@ -181,7 +181,7 @@ namespace UnityEngine
 
         public static void PointerEnter(GameObject target) => Pointer<IPointerEnterHandler>(target, (h, e) => h.OnPointerEnter(e));
         public static void PointerExit(GameObject target) => Pointer<IPointerExitHandler>(target, (h, e) => h.OnPointerExit(e));
-        public static void PointerDown(GameObject target) => Pointer<IPointerDownHandler>(target, (h, e) => h.OnPointerDown(e));
+        public static void PointerDown(GameObject target) => Pointer<IPointerDownHandler>(target, (h, e) => h.OnPointerDown(e), false);
         public static void PointerClick(GameObject target) => Pointer<IPointerClickHandler>(target, (h, e) => h.OnPointerClick(e));
 
         private static void SendTrigger(GameObject trigger, string message, Collider other)
@@ -193,11 +193,16 @@ namespace UnityEngine
         }
 
         // The first object from the one pressed upward with an active handler gets the event.
-        private static void Pointer<T>(GameObject pressed, Action<T, PointerEventData> send)
+        // As in the engine, pointerPress is only set after the down handlers have run.
+        private static void Pointer<T>(GameObject pressed, Action<T, PointerEventData> send, bool pressSet = true)
         {
             if (!pressed.activeInHierarchy)
                 return;
-            PointerEventData data = new PointerEventData { pointerPress = pressed };
+            PointerEventData data = new PointerEventData
+            {
+                pointerPress = pressSet ? pressed : null,
+                pointerCurrentRaycast = new RaycastResult { gameObject = pressed }
+            };
             for (Transform t = pressed.transform; t != null; t = t.parent)
             {
                 T[] handlers = t.gameObject.GetComponents<T>().Where(h => !(h is Behaviour b) || b.enabled).ToArray();

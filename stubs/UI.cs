@@ -42,9 +42,15 @@ namespace UnityEngine.EventSystems
     {
     }
 
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
+    }
+
     public class PointerEventData
     {
         public GameObject pointerPress { get; set; }
+        public RaycastResult pointerCurrentRaycast { get; set; }
     }
 
     public interface IPointerEnterHandler
