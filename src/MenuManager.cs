@@ -118,10 +118,6 @@ public class MenuManager : MonoBehaviour
         Cursor.lockState = CursorLockMode.Locked;
         Cursor.visible = false;
         
-        // Set during the black screen, so MenuInputBlocker and PauseMenuManager treat gameplay as
-        // active before the fade in finishes.
-        isGameActive = true;
-        
         Debug.Log("✅ FASE 2: Cámara cambiada en negro.");
         
         // Cambiar el AudioListener al modo juego
@@ -158,6 +154,10 @@ public class MenuManager : MonoBehaviour
         
         if (playerMovementScript != null)
             playerMovementScript.enabled = true;
+        
+        // Set only once control is given, so MenuInputBlocker and PauseMenuManager cannot turn
+        // movement on during the black screen and fade in.
+        isGameActive = true;
         
         Debug.Log("✅ FASE 4: Control del jugador activado.");
         Debug.Log("✅ Juego iniciado correctamente.");

@@ -81,8 +81,8 @@ public class PauseMenuManager : MonoBehaviour
         if (isProcessing)
             return;
         
-        // Escape is ignored on the start menu and during the first half of a transition, until
-        // MenuManager reports gameplay active.
+        // Escape is ignored on the start menu and during the transition to gameplay, until
+        // MenuManager reports gameplay active once control is given.
         if (menuManager != null && !menuManager.IsGameActive())
             return;
         

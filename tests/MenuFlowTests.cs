@@ -24,6 +24,7 @@ public class MenuFlowTests : SceneTest
         Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
         Assert.False(Cursor.visible);
         Assert.True(Find<AudioListenerManager>("AudioListenerManager").IsGameMode);
+        Assert.False(Find<PlayerMovement_v1>("Player").enabled);
 
         Run(5f);
         Assert.Equal(0f, fade.alpha);
@@ -190,6 +191,9 @@ public class MenuFlowTests : SceneTest
         Assert.False(Find<PlayerMovement_v1>("Player").enabled);
         Click("StartButton");
         Run(3.1f);
+        Assert.False(Find("CameraSwitcher").activeSelf);
+        Assert.False(Find<PlayerMovement_v1>("Player").enabled);
+        Run(5f);
         Assert.True(Find("CameraSwitcher").activeSelf);
         Assert.True(Find<PlayerMovement_v1>("Player").enabled);
 

@@ -10,7 +10,7 @@ public class ScreenTests : SceneTest
         TextMeshProUGUI narrative = Find<TextMeshProUGUI>("NarrativeText");
         IntroTextSequence intro = Find<IntroTextSequence>("IntroTexts");
         Click("StartButton");
-        Run(5.5f);
+        Run(10.5f);
         Assert.True(intro.IsPlaying());
         Assert.False(narrative.gameObject.activeSelf);
         Run(5.5f);
