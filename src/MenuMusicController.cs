@@ -94,7 +94,9 @@ public class MenuMusicController : MonoBehaviour
         }
         else
         {
-            // Immediate cut: stops playback, silences the source and clears the flags in one step.
+            // Immediate cut: stops any fade, stops playback, silences the source and clears the
+            // flags in one step.
+            if (currentCoroutine != null) StopCoroutine(currentCoroutine);
             audioSource.Stop();
             audioSource.volume = 0f;
             isPlaying = false;

@@ -50,6 +50,13 @@ public class AudioSettingsTests : SceneTest
     public void MenuMusicFollowsItsFlagsAndCuts()
     {
         MenuMusicController music = Find<MenuMusicController>("MenuMusic");
+        AudioSource source = Find<AudioSource>("MenuMusic");
+        Run(0.5f);
+        music.StopMusic(false);
+        Run(3f);
+        Assert.False(source.isPlaying);
+        Assert.Equal(0f, source.volume);
+        music.StartMusic();
         Run(3.1f);
         Engine.SetField(music, "stopOnGameStart", false);
         music.OnGameStart();
