@@ -24,6 +24,7 @@ public class BoatController : MonoBehaviour
     private enum Estado { EnMuelle, EnIslote, EnRocas }
     private Estado estadoActual;
     private bool isMoving;
+    private bool isBoarding;
     private bool isPlayerOnBoat;
     private Transform currentDestination;
     private CharacterController playerController;
@@ -98,8 +99,8 @@ public class BoatController : MonoBehaviour
         // Si ya está en el bote no hacer nada
         if (isPlayerOnBoat) return;
 
-        // Si está en movimiento no hacer nada
-        if (isMoving) return;
+        // Si está en movimiento o esperando para zarpar no hacer nada
+        if (isMoving || isBoarding) return;
 
         // Bote en muelle hacia islote
         if (estadoActual == Estado.EnMuelle)
@@ -122,6 +123,7 @@ public class BoatController : MonoBehaviour
     System.Collections.IEnumerator BoardAndGo(Transform girly)
     {
         // Esperar en el muelle mientras el jugador sigue el bote
+        isBoarding = true;
         float elapsed = 0f;
         while (elapsed < waitTime)
         {
@@ -139,6 +141,7 @@ public class BoatController : MonoBehaviour
         }
 
         // Zarpar en el forward
+        isBoarding = false;
         isMoving = true;
     }
 }

@@ -96,4 +96,11 @@ public class ButtonGlowHover : MonoBehaviour, IPointerEnterHandler, IPointerExit
             materialInstance.SetFloat("_GlowPower", 0f);
         }
     }
+
+    // The cloned material belongs to this button alone.
+    void OnDestroy()
+    {
+        if (materialInstance != null)
+            Destroy(materialInstance);
+    }
 }

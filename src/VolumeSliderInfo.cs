@@ -54,7 +54,7 @@ public class VolumeSliderInfo : MonoBehaviour
         {
             defaultValue = 0.5f;
             slider.value = 0.5f;
-            UpdateValueText(0f);
+            UpdateValueText(-30f); // 0.5 on the slider is -30 dB
         }
 
         if (defaultMarker != null)
