@@ -160,8 +160,8 @@ public class PauseMenuManager : MonoBehaviour
             // ✅ REACTIVAR CÁMARA CON VALORES EXACTOS
             if (thirdPersonCamera != null)
             {
-                thirdPersonCamera.m_XAxis.m_MaxSpeed = 80f;   // Siempre X = 80
-                thirdPersonCamera.m_YAxis.m_MaxSpeed = 0.2f;  // Siempre Y = 0.2
+                thirdPersonCamera.m_XAxis.m_MaxSpeed = originalXSpeed;   // Siempre X = 80
+                thirdPersonCamera.m_YAxis.m_MaxSpeed = originalYSpeed;   // Siempre Y = 0.2
                 
                 Debug.Log("🎥 Cámara reactivada: X=80, Y=0.2");
             }
@@ -202,8 +202,8 @@ public class PauseMenuManager : MonoBehaviour
             // ✅ Restaurar cámara con valores EXACTOS
             if (thirdPersonCamera != null)
             {
-                thirdPersonCamera.m_XAxis.m_MaxSpeed = 80f;   // Siempre X = 80
-                thirdPersonCamera.m_YAxis.m_MaxSpeed = 0.2f;  // Siempre Y = 0.2
+                thirdPersonCamera.m_XAxis.m_MaxSpeed = originalXSpeed;   // Siempre X = 80
+                thirdPersonCamera.m_YAxis.m_MaxSpeed = originalYSpeed;   // Siempre Y = 0.2
             }
             
             if (volumeControl != null)
@@ -230,8 +230,8 @@ public class PauseMenuManager : MonoBehaviour
         
         if (thirdPersonCamera != null)
         {
-            thirdPersonCamera.m_XAxis.m_MaxSpeed = 80f;   // X = 80
-            thirdPersonCamera.m_YAxis.m_MaxSpeed = 0.2f;  // Y = 0.2
+            thirdPersonCamera.m_XAxis.m_MaxSpeed = originalXSpeed;   // X = 80
+            thirdPersonCamera.m_YAxis.m_MaxSpeed = originalYSpeed;   // Y = 0.2
         }
         
         Debug.Log("👋 Saliendo...");
