@@ -17,8 +17,8 @@ public class FireLightScript : MonoBehaviour
 
         float noise = Mathf.PerlinNoise(random, Time.time);
 
-        fireLight.GetComponent<Light>().intensity = Mathf.Lerp(minIntensity,
-                                                               maxIntensity,
-                                                               noise);
+        fireLight.intensity = Mathf.Lerp(minIntensity,
+                                         maxIntensity,
+                                         noise);
     }
 }
