@@ -143,10 +143,6 @@ public class IntroTextSequence : MonoBehaviour
                 isPaused = currentPauseState;
             }
         }
-        
-        // Si está pausado, no hacemos nada más
-        if (isPaused)
-            return;
     }
 
     public void StartSequence()
